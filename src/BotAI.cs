@@ -171,8 +171,7 @@ public class BotAI : MonoBehaviour {
       if (Health <= 0) {
         Health = 0;
         if (!isDead && isPlayer) {
-          FindObjectOfType<PlayerManager>().IncreaseKills();
-          FindObjectOfType<PlayerManager>().PlayerKilledOffline(PlayerNameText.text);
+          PUN_NetworkManager.Instance.IncreaseKillsOffline(FindObjectOfType<PlayerManager>().PhotonView.ownerId.ToString(), PlayerNameText.text);
         }
         HealthSlider.value = Health;
         if (Agent.isOnNavMesh)

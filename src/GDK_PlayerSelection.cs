@@ -284,6 +284,7 @@ public class GDK_PlayerSelection : MonoBehaviour
             {
                 // A locked player always shows its info text and cannot be played, whatever its
                 // purchase type.
+                SelectionUI.PlayerInfoObject.SetActive(true);
                 SelectionUI.PlayerInfoText.text = Players[currentPlayer].PlayerInfo;
 
                 SelectionUI.PlayLevel.interactable = false;

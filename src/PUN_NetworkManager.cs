@@ -155,7 +155,9 @@ public class PUN_NetworkManager : Photon.PunBehaviour {
 
     public void IncreaseKillsOffline(string attackerID, string killedName)
     {
-        
+        PlayerObjects[attackerID].IncreaseKills();
+        PlayerObjects[attackerID].PlayerKilledOffline(killedName);
+        UpdateLog(PlayerObjects[attackerID].PhotonView.owner.NickName, killedName);
     }
 
     #endregion

@@ -1,0 +1,16 @@
+// Stand-in for Odin Inspector: an editor-only attribute that does nothing at run time.
+using System;
+
+namespace Sirenix.OdinInspector
+{
+    [AttributeUsage(AttributeTargets.Field | AttributeTargets.Property | AttributeTargets.Method)]
+    public class VerticalGroupAttribute : Attribute
+    {
+        public float PaddingTop;
+        public float PaddingBottom;
+
+        public VerticalGroupAttribute(string groupId)
+        {
+        }
+    }
+}

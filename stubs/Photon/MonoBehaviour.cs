@@ -1,0 +1,7 @@
+// Stand-in for Photon PUN (classic): Photon.MonoBehaviour.
+namespace Photon
+{
+    public class MonoBehaviour : UnityEngine.MonoBehaviour
+    {
+    }
+}

@@ -1,0 +1,4 @@
+// Stand-in for Photon PUN (classic): a lobby reference.
+public class TypedLobby
+{
+}

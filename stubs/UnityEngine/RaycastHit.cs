@@ -1,0 +1,9 @@
+// Stand-in for the Unity engine: RaycastHit.
+namespace UnityEngine
+{
+    public struct RaycastHit
+    {
+        public Transform transform;
+        public float distance;
+    }
+}
