@@ -1,4 +1,4 @@
-// Stand-in for Voxel Busters Native Plugins (billing): nothing is paid unless a test calls MarkProductPaid; events are raised at once.
+// Stand-in for Voxel Busters Native Plugins (billing): nothing is paid unless a test calls MarkProductPaid; the product list comes on the next frame, other answers at once.
 using System;
 using System.Collections.Generic;
 
@@ -19,7 +19,7 @@ namespace VoxelBusters.NativePlugins
 
         public void RequestForBillingProducts(BillingProduct[] products)
         {
-            DidFinishRequestForBillingProductsEvent?.Invoke(products, null);
+            BillingResponse.Later(() => DidFinishRequestForBillingProductsEvent?.Invoke(products, null));
         }
 
         public void BuyProduct(BillingProduct product)
