@@ -1,0 +1,51 @@
+// Jobs 8 and 9: the lobby against bots and online, and its failed connections.
+using UnityEngine;
+using Xunit;
+
+public class LobbyTests : GameTest
+{
+    [Fact]
+    public void VsAILobbyMakesOfflineRoomCountsDownAndStartsBattle()
+    {
+        ToLobby();
+        Host.Click("Connect");
+        Assert.Equal("GAME FOUND", Screen("StatusText"));
+        Assert.True(PhotonNetwork.offlineMode);
+        Engine.Run(3f);
+        Assert.Contains("WAITING FOR PLAYERS", Screen("StatusText"));
+        RunUntil(() => Find<PUN_NetworkManager>(), 10f);
+        Assert.Equal(1, GameManager.Instance.CurrentPlayer);
+    }
+
+    [Fact]
+    public void OnlineLobbyCreatesTheModesRoomAndWaitsForEnoughPlayers()
+    {
+        ToLobby(gameModes.FFA);
+        Host.Click("Connect");
+        Room room = PhotonNetwork.room;
+        Assert.Equal("FFA", room.Name);
+        Assert.Equal(10, room.MaxPlayers);
+        Assert.Equal(gameModes.FFA, room.CustomProperties["GameMode"]);
+        Engine.Run(13f);
+        Assert.Null(Find<PUN_NetworkManager>());
+        PhotonNetwork.AddRemotePlayer("Rival");
+        RunUntil(() => Find<PUN_NetworkManager>(), 13f);
+        Assert.False(room.IsOpen);
+    }
+
+    [Fact]
+    public void AbortHidesStatusAndALostConnectionIsShown()
+    {
+        ToLobby(gameModes.FFA);
+        Host.Click("Connect");
+        Host.Click("Abort");
+        Assert.Null(Screen("StatusText"));
+        Assert.False(PhotonNetwork.connected);
+        Engine.Run(13f);
+        Assert.Null(Find<PUN_NetworkManager>());
+
+        Host.Click("Connect");
+        PhotonNetwork.LoseConnection();
+        Assert.Equal("CONNECTION TO SERVER FAILED", Screen("StatusText"));
+    }
+}
