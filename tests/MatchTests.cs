@@ -205,6 +205,7 @@ public class MatchTests : GameTest
         Assert.Equal(1, rival.GetComponent<PlayerManager>().KillCount);
         Engine.Run(2.1f);
         Assert.Equal("YOU LOSE", Screen("LoseText"));
+        Assert.Contains("Interstitial 2", EasyMonetizer.Instance.Shown);
         Assert.Null(PhotonNetwork.room);
         Assert.False(player);
     }

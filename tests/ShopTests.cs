@@ -185,6 +185,8 @@ public class ShopTests : GameTest
         Assert.Equal(1000, GDK_SaveLoad.LoadProgress().Coins);
         controller.BuyInAppProduct(1);
         Assert.True(GDK_SaveLoad.LoadProgress().AdsRemoved);
+        AdsManager.ShowAdvertisement(2, "GamePlay");
+        Assert.DoesNotContain("Interstitial 2", EasyMonetizer.Instance.Requested);
         Assert.Equal("CurrencyItemPurchase", LastSound());
         GameObject duplicate = new GameObject("Duplicate");
         duplicate.AddComponent<GDK_InAppController>();
