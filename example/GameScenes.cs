@@ -131,10 +131,8 @@ public static class GameScenes
             GameWin = win,
             GameLoose = lose,
             AISpanwnerObj = spawner,
-            FFAMode = Make("FFAMode", active: false),
             TDMMode = Make("TDMMode", active: false),
             CTFMode = Make("CTFMode", active: false),
-            vsAIMode = Make("vsAIMode", active: false),
         };
         manager.TotalPlayers = Label(canvas, "TotalPlayers");
         manager.GameLog = Label(canvas, "GameLog");

@@ -362,10 +362,6 @@ namespace UnityEngine
                 foreach (Component c in go.components)
                 {
                     c.destroyed = true;
-                    if (c.awoken)
-                    {
-                        Send(c, "OnDestroy");
-                    }
                 }
                 go.transform.parentTransform?.children.Remove(go.transform);
                 Objects.Remove(go);
@@ -379,10 +375,6 @@ namespace UnityEngine
                 c.destroyed = true;
                 Refresh(c);
                 Coroutines.RemoveAll(co => co.owner == (object)c);
-                if (c.awoken)
-                {
-                    Send(c, "OnDestroy");
-                }
                 c.gameObject.components.Remove(c);
             }
             else

@@ -68,12 +68,6 @@ namespace UnityEngine
             return found.ToArray();
         }
 
-        public static T Instantiate<T>(T original) where T : Object
-        {
-            Transform source = original is GameObject g ? g.transform : ((Component)(Object)original).transform;
-            return Instantiate(original, source.position, source.rotation);
-        }
-
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
         {
             if (original is GameObject go)
