@@ -133,9 +133,9 @@ public class PUN_NetworkManager : Photon.PunBehaviour {
 
     public void RemovePlayerFromList(string playerID)
     {
-        PlayerObjects.Remove(playerID);
+        bool removed = PlayerObjects.Remove(playerID);
         TotalPlayers.text = (PlayerObjects.Count - 1).ToString();
-        if (PlayerObjects.Count == 1)
+        if (removed && PlayerObjects.Count == 1)
         {
             GameWin();
         }

@@ -77,13 +77,13 @@ public class PlayerHealth : PlayerBase, IPunObservable {
   }
 
   void DeactivatePlayer() {
-    PUN_NetworkManager.Instance.RemovePlayerFromList(PhotonView.ownerId.ToString());
     if (this.PhotonView.isMine) { 
       gameObject.SetActive(false);
       PUN_NetworkManager.Instance.GameLoose();
       PhotonNetwork.LeaveRoom(true);
       Destroy(gameObject);
     } else {
+      PUN_NetworkManager.Instance.RemovePlayerFromList(PhotonView.ownerId.ToString());
       gameObject.GetComponent<bl_MiniMapItem>().DestroyItem(true);
     }
   }

@@ -290,6 +290,27 @@ public class MatchTests : GameTest
     }
 
     [Fact]
+    public void ALoserGetsNoWinAndAWinIsPaidOnce()
+    {
+        PlayerManager player = ToMatch();
+        GameObject rival = AddRival(10f, 0f);
+        player.PhotonView.RPC("ReceiveDamage", PhotonTargets.All, 100f, rival.GetComponent<PhotonView>().ownerId.ToString());
+        Engine.Run(2.1f);
+        Assert.Equal("YOU LOSE", Screen("LoseText"));
+        Assert.Null(Screen("WinText"));
+        Assert.Equal(0, GDK_SaveLoad.LoadProgress().Coins);
+
+        Engine.Reset();
+        PhotonNetwork.Reset();
+        ToMatch();
+        PhotonView killed = AddRival(10f, 0f).GetComponent<PhotonView>();
+        killed.RPC("ReceiveDamage", PhotonTargets.All, 100f, "1");
+        Engine.Run(2.1f);
+        PhotonNetwork.RemoveRemotePlayer(killed.owner);
+        Assert.Equal(2000, GDK_SaveLoad.LoadProgress().Coins);
+    }
+
+    [Fact]
     public void OwnersHealthWeaponAndLookAreAppliedOnARemoteCopy()
     {
         PlayerManager player = ToMatch();
