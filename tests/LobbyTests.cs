@@ -22,6 +22,9 @@ public class LobbyTests : GameTest
     {
         ToLobby(gameModes.FFA);
         Host.Click("Connect");
+        Engine.Frame();
+        Assert.Equal("SEARCHING FOR GAME", Screen("StatusText"));
+        RunUntil(() => Screen("StatusText") == "GAME FOUND", 0.1f);
         Room room = PhotonNetwork.room;
         Assert.Equal("FFA", room.Name);
         Assert.Equal(10, room.MaxPlayers);

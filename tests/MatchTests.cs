@@ -37,6 +37,7 @@ public class MatchTests : GameTest
         PhotonNetwork.Reset();
         ToLobby(gameModes.TDM);
         Host.Click("Connect");
+        RunUntil(() => PhotonNetwork.room != null, 0.1f);
         PhotonNetwork.AddRemotePlayer("Rival");
         RunUntil(() => Find<PUN_NetworkManager>(), 13f);
         Engine.Frame();

@@ -1,9 +1,12 @@
-// Stand-in for Photon PUN (classic): the hidden per-frame handler that serializes observed components.
+// Stand-in for Photon PUN (classic): the hidden per-frame handler that hands on the game server's answers and serializes observed components.
+using System;
+using System.Collections.Generic;
 using UnityEngine;
 
 internal class PhotonHandler : MonoBehaviour
 {
     static PhotonHandler instance;
+    internal static readonly List<Action> answers = new List<Action>();
 
     internal static void Ensure()
     {
@@ -15,8 +18,20 @@ internal class PhotonHandler : MonoBehaviour
         }
     }
 
+    internal static void Later(Action answer)
+    {
+        Ensure();
+        answers.Add(answer);
+    }
+
     void Update()
     {
+        Action[] due = answers.ToArray();
+        answers.Clear();
+        foreach (Action answer in due)
+        {
+            answer();
+        }
         foreach (PhotonView view in FindObjectsOfType<PhotonView>())
         {
             if (view.isMine)

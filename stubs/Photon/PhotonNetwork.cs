@@ -23,7 +23,7 @@ public static class PhotonNetwork
     public static void ConnectUsingSettings(string gameVersion)
     {
         online = true;
-        Send(b => b.OnConnectedToMaster());
+        Answer(b => b.OnConnectedToMaster());
     }
 
     public static void Disconnect()
@@ -31,6 +31,7 @@ public static class PhotonNetwork
         LeaveRoom();
         online = false;
         offlineMode = false;
+        PhotonHandler.answers.Clear();
         Send(b => b.OnDisconnectedFromPhoton());
     }
 
@@ -39,7 +40,7 @@ public static class PhotonNetwork
         Room found = rooms.Find(r => r.IsOpen && (r.MaxPlayers == 0 || r.PlayerCount < r.MaxPlayers));
         if (found == null)
         {
-            Send(b => b.OnPhotonRandomJoinFailed(new object[] { 32760, "No match found" }));
+            Answer(b => b.OnPhotonRandomJoinFailed(new object[] { 32760, "No match found" }));
         }
         else
         {
@@ -66,7 +67,7 @@ public static class PhotonNetwork
     {
         joined.players.Add(player);
         room = joined;
-        Send(b => b.OnJoinedRoom());
+        Answer(b => b.OnJoinedRoom());
     }
 
     public static void LeaveRoom()
@@ -149,6 +150,20 @@ public static class PhotonNetwork
         lastPlayerId = 1;
         lastViewId = 0;
         player = new PhotonPlayer(1, "Player1");
+        PhotonHandler.answers.Clear();
+    }
+
+    // The game server answers on a later frame; offline, the answer comes at once.
+    static void Answer(System.Action<Photon.PunBehaviour> callback)
+    {
+        if (offlineMode)
+        {
+            Send(callback);
+        }
+        else
+        {
+            PhotonHandler.Later(() => Send(callback));
+        }
     }
 
     static void Send(System.Action<Photon.PunBehaviour> callback)
