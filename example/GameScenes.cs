@@ -13,8 +13,9 @@ public static class GameScenes
         Engine.RegisterScene("SplashScreen", SplashScreen);
         Engine.RegisterScene("Lobby", Lobby);
         Engine.RegisterScene("GamePlay", GamePlay);
-        Engine.RegisterScene("MainMenu", () => { });
-        Engine.RegisterScene("LoadingScreen", () => { });
+        // Their scripts are not part of this code: each shows only its name.
+        Engine.RegisterScene("MainMenu", () => Label(Make("Canvas"), "Scene").text = "Main menu");
+        Engine.RegisterScene("LoadingScreen", () => Label(Make("Canvas"), "Scene").text = "Loading screen");
         for (int n = 1; n <= 4; n++)
         {
             int id = n;
@@ -64,6 +65,7 @@ public static class GameScenes
         GameObject info = Make("PlayerInfo", canvas);
         GameObject watchAd = Button(canvas, "WatchAd", selection.ShowrewardedVideo).gameObject;
         Button buy = Button(canvas, "Buy", selection.PurchasePlayer);
+        GameObject bars = Make("AttributeBars", canvas);
         Set(selection, "SelectionUI", new GDK_PlayerSelection.Selection_UI
         {
             PlayerName = Label(canvas, "PlayerName"),
@@ -73,7 +75,7 @@ public static class GameScenes
             PurchaseButton = buy,
             PurchaseAmount = Label(buy.gameObject, "Price"),
             WatchAdButton = watchAd,
-            AtrributeFillBars = new[] { Add<Image>(canvas, "Speed"), Add<Image>(canvas, "Armor"), Add<Image>(canvas, "Power") },
+            AtrributeFillBars = new[] { Add<Image>(bars, "Speed"), Add<Image>(bars, "Armor"), Add<Image>(bars, "Power") },
             PlayLevel = Button(canvas, "Connect", connection.ConnectToServer),
             NextPlayer = Button(canvas, "Next", selection.SelectNext),
             PreviousPlayer = Button(canvas, "Previous", selection.SelectPrevious),
@@ -88,6 +90,8 @@ public static class GameScenes
             new GDK_PlayerSelection.PlayerAttributes { PlayerName = "Soldier 4", PlayerObject = Make("Soldier 4"), PlayerInfo = "Reach level 5.", PurchaseType = ItemPurchaseTypes.LevelBased, LevelRequired = 5, Attributes = new[] { 60, 90, 80 } },
         });
         Button(canvas, "Restore", () => GDK_InAppController.Instance.RestorePurchases());
+        Button(canvas, "Back", selection.BackButton);
+        Button(canvas, "Play", selection.NextButton);
 
         GameObject status = Make("ConnectionStatus", canvas);
         connection.ConnectionStatus = status;

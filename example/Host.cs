@@ -10,8 +10,6 @@ using VoxelBusters.NativePlugins;
 
 public static class Host
 {
-    static string lastAlert;
-
     public static void Start(gameModes mode)
     {
         GameScenes.Register();
@@ -133,16 +131,17 @@ public static class Host
         {
             lines.Add(slider.name + ": " + slider.value + "/" + slider.maxValue);
         }
+        foreach (Image bar in UnityEngine.Object.FindObjectsOfType<Image>())
+        {
+            if (bar.transform.parent?.name == "AttributeBars")
+            {
+                lines.Add(bar.name + ": " + bar.fillAmount);
+            }
+        }
         foreach (Button button in UnityEngine.Object.FindObjectsOfType<Button>())
         {
             lines.Add("[" + button.name + (button.interactable ? "]" : " (disabled)]"));
         }
-        string alert = NPBinding.UI.LastAlertTitle + ": " + NPBinding.UI.LastAlertMessage;
-        if (NPBinding.UI.LastAlertTitle != null && alert != lastAlert)
-        {
-            lines.Add("Alert " + alert);
-        }
-        lastAlert = alert;
         return lines;
     }
 }

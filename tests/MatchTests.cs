@@ -271,9 +271,8 @@ public class MatchTests : GameTest
         Assert.Equal("YOU WIN", Screen("WinText"));
         Assert.Equal(2000, GDK_SaveLoad.LoadProgress().Coins);
         Assert.Contains("Interstitial 2", EasyMonetizer.Instance.Shown);
-        Engine.RegisterScene("MainMenu", () => new GameObject("MainMenuScreen"));
         Host.Command("click Leave");
-        Assert.NotNull(Get<Transform>("MainMenuScreen"));
+        Assert.Equal("Main menu", Screen("Scene"));
         Assert.False(PhotonNetwork.connected);
     }
 

@@ -144,31 +144,29 @@ public class ShopTests : GameTest
     [Fact]
     public void NextButtonStoresThePlayerAndStartsOneLoadOnly()
     {
-        GDK_PlayerSelection selection = ToLobby();
-        Engine.RegisterScene("MainMenu", () => new GameObject("MainMenuScreen"));
+        ToLobby();
         Host.Click("Next");
-        selection.NextButton();
-        selection.BackButton();
+        Host.Click("Play");
+        Host.Click("Back");
         Assert.Equal(2, GameManager.Instance.CurrentPlayer);
         RunUntil(() => Find<PUN_NetworkManager>(), 1f);
         Engine.Run(1f);
-        Assert.Null(Get<Transform>("MainMenuScreen"));
+        Assert.Null(Screen("Scene"));
     }
 
     [Fact]
     public void BackButtonGoesToPreviousSceneInLevelModeElseToMainMenu()
     {
-        ToLobby().BackButton();
-        Engine.RegisterScene("MainMenu", () => new GameObject("MainMenuScreen"));
-        Engine.RegisterScene("LoadingScreen", () => new GameObject("LoadingScreen"));
-        RunUntil(() => Get<Transform>("MainMenuScreen"), 1f);
+        ToLobby();
+        Host.Click("Back");
+        RunUntil(() => Screen("Scene") == "Main menu", 1f);
 
         UnityEngine.SceneManagement.SceneManager.LoadScene("Lobby");
         Engine.Frame();
         GameManager.Instance.CurrentGameMode = GameMode.LevelMode;
         Build.Set(Find<GDK_PlayerSelection>(), "PreviousScene", Scenes.LoadingScreen);
-        Find<GDK_PlayerSelection>().BackButton();
-        RunUntil(() => Get<Transform>("LoadingScreen"), 1f);
+        Host.Click("Back");
+        RunUntil(() => Screen("Scene") == "Loading screen", 1f);
     }
 
     [Fact]
