@@ -110,6 +110,7 @@ public static class GameScenes
     static void GamePlay()
     {
         PUN_NetworkManager manager = Make("NetworkManager").AddComponent<PUN_NetworkManager>();
+        Make("SpawnPoint", manager.gameObject);
         manager.SpectateObjects = new[] { Make("SpectateCamera", y: 10f) };
         manager.MainCamObj = Make("MainCamera", active: false);
         manager.MainCamObj.tag = "MainCamera";

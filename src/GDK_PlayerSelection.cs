@@ -364,7 +364,7 @@ public class GDK_PlayerSelection : MonoBehaviour
         if (currentPlayer == 0)
         {
             SelectionUI.PreviousPlayer.interactable = false;
-            SelectionUI.NextPlayer.interactable = true;
+            SelectionUI.NextPlayer.interactable = Players.Length > 1;
         }
         else if (currentPlayer == Players.Length - 1)
         {

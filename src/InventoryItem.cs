@@ -14,7 +14,7 @@ public class InventoryItem : MonoBehaviour {
     if (ItemType.Equals(ItemTypes.NonConsumeable)) {
       Meta = GetComponentInChildren<WeaponMeta>();
       ItemAmount = Random.Range(Meta.ClipSize, Meta.ClipSize * 3);
-      if (ItemAmount == -1) {
+      if (Meta.ClipSize == -1) {
         Meta.AmmoAmount = 999;
         Meta.InfiniteAmmo = true;
       } else {

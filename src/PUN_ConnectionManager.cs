@@ -19,6 +19,7 @@ public class PUN_ConnectionManager : Photon.PunBehaviour {
     #endregion
     #region </_Checkers_/>
     bool isConnecting;
+    bool isRoomNameTaken;
     #endregion
     #region </_Server_/>
 
@@ -151,7 +152,10 @@ public class PUN_ConnectionManager : Photon.PunBehaviour {
         options.MaxPlayers = (byte)GetMaxPlayers();
         options.CustomRoomProperties = setTable;
         options.CleanupCacheOnLeave = true;
-        PhotonNetwork.CreateRoom(GameMode.ToString(), options, null);
+        //the game mode is listed in the lobby so that random joins can match it
+        options.CustomRoomPropertiesForLobby = new string[] { "GameMode" };
+        //once the mode's name is taken, a null name lets the server name the room
+        PhotonNetwork.CreateRoom(isRoomNameTaken ? null : GameMode.ToString(), options, null);
     }
 
     int GetMaxPlayers()
@@ -182,7 +186,7 @@ public class PUN_ConnectionManager : Photon.PunBehaviour {
         Debug.Log("Region:" + PhotonNetwork.networkingPeer.CloudRegion);
         if(isConnecting)
         {
-            PhotonNetwork.JoinRandomRoom();
+            PhotonNetwork.JoinRandomRoom(new ExitGames.Client.Photon.Hashtable { { "GameMode", GameMode } }, 0);
             ProcessLog("Searching for game");
         }
     }
@@ -190,6 +194,13 @@ public class PUN_ConnectionManager : Photon.PunBehaviour {
     public override void OnPhotonRandomJoinFailed(object[] codeAndMsg)
     {
         Debug.Log("<Color=Red>OnPhotonRandomJoinFailed</Color>: Next -> Create a new Room");
+        CreateRoom();
+    }
+
+    public override void OnPhotonCreateRoomFailed(object[] codeAndMsg)
+    {
+        Debug.Log("<Color=Red>OnPhotonCreateRoomFailed</Color>: Next -> Create a Room the server names");
+        isRoomNameTaken = true;
         CreateRoom();
     }
 

@@ -113,7 +113,7 @@ public class PUN_NetworkManager : Photon.PunBehaviour {
 
     public void SpawnPlayer()
     {
-        int index = Random.Range(0, SpawnPoints.Length);
+        int index = Random.Range(1, SpawnPoints.Length);
 
         for (int i = 0; i < SpectateObjects.Length; i++)
         {

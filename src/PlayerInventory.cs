@@ -95,8 +95,14 @@ public class PlayerInventory : PlayerBase {
                         PlayerWeapon.Weapons[tempItem.ItemID - 1].AddAmmo(tempItem.ItemAmount);
                         InventorySlots[i].ItemSlot.Weapon = PlayerWeapon.Weapons[tempItem.ItemID - 1];
                         InventorySlots[i].UpdateSlotUI();
+                        AmmoUpdate = false;
                         break;
                     }
+                }
+                //No free slot and no weapon of this category: the item stays where it is
+                if (AmmoUpdate)
+                {
+                    return;
                 }
             }
         }

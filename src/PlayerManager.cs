@@ -50,7 +50,6 @@ public class PlayerManager : PlayerBase {
         gameObject.tag = "Player";
         PlayerCanvas.SetActive(true);
 
-        WorldCanvas.GetComponent<Canvas>().worldCamera = GameObject.FindGameObjectWithTag("MainCamera").GetComponent<Camera>();
         PlayerCamera.SetPlayer(transform, this);
         PlayerIK.Initialize(PlayerCamera.transform.GetChild(0));
         GetComponentInChildren<bl_IndicatorManager>().LocalPlayer = transform;
@@ -61,6 +60,7 @@ public class PlayerManager : PlayerBase {
     void SetClientProperties()
     {
         Destroy(PlayerCanvas);
+        WorldCanvas.GetComponent<Canvas>().worldCamera = GameObject.FindGameObjectWithTag("MainCamera").GetComponent<Camera>();
         PlayerName.text = PhotonView.owner.NickName;
         gameObject.GetComponent<bl_MiniMapItem>().enabled = true;
     }

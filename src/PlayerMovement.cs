@@ -73,12 +73,17 @@ public class PlayerMovement : PlayerBase {
             #region </_Jumping_/>
             if (!m_character.isGrounded)
             {
-                gravity += Physics.gravity * Time.fixedDeltaTime;
+                gravity += Physics.gravity * Time.deltaTime;
             }
             else if (PlayerInputs.isJumping)
             {
                 gravity.y = JumpForce;
                 PlayerInputs.isJumping = false;
+            }
+            else
+            {
+                // On the ground the fall starts again from one step of gravity, which keeps the controller grounded.
+                gravity = Physics.gravity * Time.deltaTime;
             }
             #endregion
 

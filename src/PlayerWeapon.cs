@@ -103,7 +103,7 @@ public class PlayerWeapon : PlayerBase, IPunObservable {
         {
             if (CurrentWeapon.CurrentAmmo > 0)
             {
-                if (Time.time > nextFireTime + CurrentWeapon.FireRate)
+                if (Time.time > nextFireTime)
                 {
                     nextFireTime = Time.time;
                     nextFireTime += CurrentWeapon.FireRate;
@@ -154,7 +154,7 @@ public class PlayerWeapon : PlayerBase, IPunObservable {
                     PlayerAnimator.m_Animator.SetBool("IsReloading", CurrentWeapon.isReloading);
                 }
 
-                if (Time.time > nextFireTime + CurrentWeapon.FireRate)
+                if (Time.time > nextFireTime)
                 {
                     nextFireTime = Time.time;
                     nextFireTime += CurrentWeapon.FireRate;

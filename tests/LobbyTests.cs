@@ -37,6 +37,39 @@ public class LobbyTests : GameTest
     }
 
     [Fact]
+    public void RandomJoinKeepsToTheModeAndATakenNameLetsTheServerNameTheRoom()
+    {
+        ToLobby(gameModes.TDM);
+        Host.Click("Connect");
+        RunUntil(() => Screen("StatusText") == "GAME FOUND", 0.1f);
+        PhotonNetwork.AddRemotePlayer("Rival");
+        PhotonNetwork.LeaveRoom();
+
+        Engine.Reset();
+        ToLobby(gameModes.FFA);
+        Host.Click("Connect");
+        RunUntil(() => Screen("StatusText") == "GAME FOUND", 0.1f);
+        Assert.Equal("FFA", PhotonNetwork.room.Name);
+        PhotonNetwork.AddRemotePlayer("Rival");
+        PhotonNetwork.room.IsOpen = false;
+        PhotonNetwork.LeaveRoom();
+
+        Engine.Reset();
+        ToLobby(gameModes.FFA);
+        Host.Click("Connect");
+        RunUntil(() => Screen("StatusText") == "GAME FOUND", 0.1f);
+        Assert.Equal(gameModes.FFA, PhotonNetwork.room.CustomProperties["GameMode"]);
+        Assert.Equal(1, PhotonNetwork.room.PlayerCount);
+        PhotonNetwork.LeaveRoom();
+
+        Engine.Reset();
+        ToLobby(gameModes.TDM);
+        Host.Click("Connect");
+        RunUntil(() => Screen("StatusText") == "GAME FOUND", 0.1f);
+        Assert.Equal(2, PhotonNetwork.room.PlayerCount);
+    }
+
+    [Fact]
     public void AbortHidesStatusAndALostConnectionIsShown()
     {
         ToLobby(gameModes.FFA);

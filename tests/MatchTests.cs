@@ -76,6 +76,9 @@ public class MatchTests : GameTest
         Assert.True(body.position.y > 0.3f && animator.GetBool("IsJumping") == false);
         Engine.Run(1.5f);
         Assert.Equal(0f, body.position.y);
+        body.position += Vector3.up * 2f;
+        Engine.Frame();
+        Assert.True(body.position.y > 1.98f);
         for (int i = 0; i < 20; i++)
         {
             Host.Command("look 1 1");
@@ -115,6 +118,13 @@ public class MatchTests : GameTest
         PlayerManager player = ToMatch();
         InventoryItem second = Object.Instantiate(Get<InventoryItem>("RiflePickUp"), new Vector3(0f, 0f, -3f), Quaternion.identity);
         second.name = "SecondRifle";
+        InventoryItem[] snipers = new InventoryItem[2];
+        for (int i = 0; i < 2; i++)
+        {
+            snipers[i] = Object.Instantiate(Get<InventoryItem>("PistolPickUp"), new Vector3(6f * i - 3f, 0f, -3f), Quaternion.identity);
+            snipers[i].name = "Sniper" + i;
+            snipers[i].ItemCategory = WeaponMeta.WeaponCategories.Sniper;
+        }
         Engine.Frame();
         int ammo = Get<InventoryItem>("RiflePickUp").ItemAmount + second.ItemAmount;
         PickUp(player, "RiflePickUp");
@@ -122,6 +132,11 @@ public class MatchTests : GameTest
         InventorySlot[] slots = player.PlayerInventory.InventorySlots;
         Assert.Equal(ammo, slots[0].ItemSlot.Weapon.AmmoAmount);
         Assert.Null(slots[1].ItemSlot.Weapon);
+
+        PickUp(player, "PistolPickUp");
+        PickUp(player, "Sniper0");
+        PickUp(player, "Sniper1");
+        Assert.True(snipers[1]);
 
         player.PlayerHealth.CurrentHealth = 90f;
         PickUp(player, "HealthPickUp");
@@ -143,6 +158,8 @@ public class MatchTests : GameTest
         Assert.Equal(1, rifle.MuzzleFlash.PlayCount);
         Assert.Contains(rifle.WeaponFire, player.GetComponent<AudioSource>().PlayedClips);
         Assert.Contains("Fire", animator.Triggers);
+        Host.Command("fire 1");
+        Assert.InRange(rifle.CurrentAmmo, 19, 21);
         Host.Command("slot 2");
         Assert.False(rifle.gameObject.activeSelf);
         Assert.False(animator.GetBool("hasWeapon"));

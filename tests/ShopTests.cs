@@ -51,6 +51,12 @@ public class ShopTests : GameTest
         Assert.True(music.loop && music.isPlaying && music.clip.name == "MenusMusic");
         Assert.Contains("Interstitial 1", EasyMonetizer.Instance.Requested);
         Assert.Contains("Interstitial 1", EasyMonetizer.Instance.Shown);
+
+        UnityEngine.SceneManagement.SceneManager.LoadScene("Lobby");
+        Engine.Frame();
+        Build.Set(Find<GDK_PlayerSelection>(), "Players", new[] { new GDK_PlayerSelection.PlayerAttributes { PlayerName = "Solo", PlayerObject = new GameObject("Solo"), Attributes = new[] { 50, 50, 50 } } });
+        Engine.Frame();
+        Assert.False(Get<Button>("Next").interactable);
     }
 
     [Fact]

@@ -1,5 +1,6 @@
 // Stand-in for Photon PUN (classic): PhotonNetwork, the client and an in-process game server.
 using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 
@@ -35,9 +36,11 @@ public static class PhotonNetwork
         Send(b => b.OnDisconnectedFromPhoton());
     }
 
-    public static void JoinRandomRoom()
+    // Matches only properties that the room lists in the lobby; the code asks for any max players (0).
+    public static void JoinRandomRoom(ExitGames.Client.Photon.Hashtable expectedCustomRoomProperties, byte expectedMaxPlayers)
     {
-        Room found = rooms.Find(r => r.IsOpen && (r.MaxPlayers == 0 || r.PlayerCount < r.MaxPlayers));
+        Room found = rooms.Find(r => r.IsOpen && (r.MaxPlayers == 0 || r.PlayerCount < r.MaxPlayers)
+            && expectedCustomRoomProperties.All(p => System.Array.IndexOf(r.PropertiesListedInLobby, p.Key) >= 0 && Equals(r.CustomProperties[p.Key], p.Value)));
         if (found == null)
         {
             Answer(b => b.OnPhotonRandomJoinFailed(new object[] { 32760, "No match found" }));
@@ -55,6 +58,11 @@ public static class PhotonNetwork
 
     public static void CreateRoom(string roomName, RoomOptions options, TypedLobby typedLobby)
     {
+        if (roomName != null && rooms.Exists(r => r.Name == roomName))
+        {
+            Answer(b => b.OnPhotonCreateRoomFailed(new object[] { 32766, "A game with this name already exists" }));
+            return;
+        }
         Room created = new Room(roomName, options);
         if (!offlineMode)
         {

@@ -11,6 +11,10 @@ namespace Photon
         {
         }
 
+        public virtual void OnPhotonCreateRoomFailed(object[] codeAndMsg)
+        {
+        }
+
         public virtual void OnJoinedRoom()
         {
         }

@@ -13,6 +13,7 @@ public class Room
         IsOpen = set.IsOpen;
         MaxPlayers = set.MaxPlayers;
         CustomProperties = set.CustomRoomProperties ?? new Hashtable();
+        PropertiesListedInLobby = set.CustomRoomPropertiesForLobby;
     }
 
     public string Name { get; }
@@ -20,4 +21,5 @@ public class Room
     public int MaxPlayers { get; set; }
     public bool IsOpen { get; set; }
     public Hashtable CustomProperties { get; }
+    internal string[] PropertiesListedInLobby { get; }
 }
