@@ -112,7 +112,7 @@ public class BotAI : MonoBehaviour {
           CurrentChaseTime = 0f;
           FindTarget();  
         } else 
-          CurrentChaseTime += UnityEngine.Time.deltaTime;
+          CurrentChaseTime += Time.deltaTime;
 
         Agent.isStopped = false;
       }
@@ -136,7 +136,7 @@ public class BotAI : MonoBehaviour {
             Target.GetComponent<PlayerHealth>().ReceiveDamageOffline(Weapon.WeaponDamage, gameObject);
           }
         } else 
-          CurrentAttackTime += UnityEngine.Time.deltaTime;
+          CurrentAttackTime += Time.deltaTime;
       }else 
         ChangeState(AIStates.Chasing);
     } else
@@ -235,15 +235,13 @@ public class BotAI : MonoBehaviour {
   }
 
   float DistanceToTarget() {
-    float distance = Vector3.Distance(Target.position, Self.position);
-    return distance;
+    return Vector3.Distance(Target.position, Self.position);
   }
 
   float DirectionToTarget() {
     Quaternion rotation = Quaternion.LookRotation(Target.position - Self.position);
     Self.rotation = Quaternion.Lerp(transform.rotation, rotation, Time.deltaTime * 3);
     Vector3 direction = (Target.position - transform.position).normalized;
-    float dotProduct = Vector3.Dot(direction, transform.forward);
-    return dotProduct;
+    return Vector3.Dot(direction, transform.forward);
   }
 }

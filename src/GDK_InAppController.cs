@@ -251,26 +251,26 @@ public class GDK_InAppController : MonoBehaviour
     #endregion Billing Events
 
     #region Billing Methods
-    private VoxelBusters.NativePlugins.BillingProduct[] m_products;
-    private VoxelBusters.NativePlugins.BillingProduct GetCurrentProduct(int id)
+    private BillingProduct[] m_products;
+    private BillingProduct GetCurrentProduct(int id)
     {
         // An index outside the NPSettings product list throws.
         return m_products[id];
     }
 
-    private void BuyProduct(VoxelBusters.NativePlugins.BillingProduct _product)
+    private void BuyProduct(BillingProduct _product)
     {
         NPBinding.Billing.BuyProduct(_product);
     }
 
-    private void RequestBillingProducts(VoxelBusters.NativePlugins.BillingProduct[] _products)
+    private void RequestBillingProducts(BillingProduct[] _products)
     {
         NPBinding.Billing.RequestForBillingProducts(_products);
     }
 
     private bool m_productRequestFinished;
 
-    private bool IsProductPurchased(VoxelBusters.NativePlugins.BillingProduct _product)
+    private bool IsProductPurchased(BillingProduct _product)
     {
         return NPBinding.Billing.IsProductPurchased(_product);
     }

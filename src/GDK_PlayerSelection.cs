@@ -255,7 +255,7 @@ public class GDK_PlayerSelection : MonoBehaviour
                 if (i <= Players[currentPlayer].Attributes.Length)
                 {
                     // Attributes are 0–100, so a value of 75 fills the bar to 0.75.
-                    SelectionUI.AtrributeFillBars[i].fillAmount = (float)Players[currentPlayer].Attributes[i] / 100f;
+                    SelectionUI.AtrributeFillBars[i].fillAmount = Players[currentPlayer].Attributes[i] / 100f;
                 }
             }
         }

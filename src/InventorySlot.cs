@@ -24,8 +24,7 @@ public class InventorySlot : MonoBehaviour {
       if (ItemSlot.Weapon.InfiniteAmmo) {
         ItemSlot.AmmoAmount.text = "∞";
       } else {
-        string ammo = ItemSlot.Weapon.AmmoAmount.ToString() + "/" + ItemSlot.Weapon.CurrentAmmo.ToString();
-        ItemSlot.AmmoAmount.text = ammo;
+        ItemSlot.AmmoAmount.text = ItemSlot.Weapon.AmmoAmount.ToString() + "/" + ItemSlot.Weapon.CurrentAmmo.ToString();
       }
     } else
       ResetSlot();

@@ -53,8 +53,8 @@ public class PUN_NetworkManager : Photon.PunBehaviour {
     public UIComponents UIObjects;
     #endregion
 
-    public UnityEngine.UI.Text TotalPlayers;
-    public UnityEngine.UI.Text GameLog;
+    public Text TotalPlayers;
+    public Text GameLog;
 
     private void Awake()
     {
