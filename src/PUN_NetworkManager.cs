@@ -11,7 +11,7 @@ public class PUN_NetworkManager : Photon.PunBehaviour {
     public int CharacterID;
     #endregion
 
-    #region </_<0_0>_/>
+    #region </_Spawning_/>
     Transform[] SpawnPoints;
     //spectate object for offline game
     public GameObject[] SpectateObjects;
