@@ -1,4 +1,4 @@
-// Jobs 8 and 9: the lobby against bots and online, and its failed connections.
+// The lobby against bots and online, and its failed connections.
 using UnityEngine;
 using Xunit;
 

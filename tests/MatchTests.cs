@@ -1,4 +1,4 @@
-// Jobs 10 to 17: the match, its players, weapons, pick-ups, bots and network sync.
+// The match, its players, weapons, pick-ups, bots and network sync.
 using RavenInteractive.EasyMonetizer;
 using UnityEngine;
 using UnityEngine.SceneManagement;

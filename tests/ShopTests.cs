@@ -1,4 +1,4 @@
-// Jobs 1 to 7: splash screen, player selection, the shop and the in-app controller.
+// The splash screen, player selection, the shop and the in-app controller.
 using System.Reflection;
 using RavenInteractive.EasyMonetizer;
 using UnityEngine;
